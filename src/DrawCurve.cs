@@ -30,15 +30,14 @@ public class DrawCurve : MonoBehaviour
     }
     void Update()
     {
-        // After a press at zero attempts, the count reaches -1 and every press and drag is
-        // ignored, including the line just started.
+        // A press at zero attempts starts no line, so the count stays at zero or above.
         if (attempts <= -1)
         {
             print("No Attempts Left");
         }
         else
         {
-            if (Input.GetMouseButtonDown(0))
+            if (Input.GetMouseButtonDown(0) && attempts > 0)
             {
                 Vector2 worldPosition =
                           Camera.main.ScreenToWorldPoint(Input.mousePosition);

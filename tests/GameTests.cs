@@ -78,15 +78,13 @@ public class GameTests
     }
 
     [Fact]
-    public void AttemptsRunOutAfterTheFourthPress()
+    public void AttemptsRunOutAfterTheThirdLine()
     {
         Run("click Play", "click 1", "press 0 0", "release", "press 1 1", "release");
-        Assert.Contains("Attempts: 0\n", Run("press 2 2", "release"));
-        string screen = Run("press 3 3", "drag 4 4", "release", "press 5 5");
-        Assert.Contains("No Attempts Left", printed.ToString());
+        string screen = Run("press 2 2", "drag 3 3", "release", "press 5 3", "release");
         Assert.Contains("Attempts: 0\n", screen);
-        Assert.EndsWith("Line line (3, 3)\n", screen);
-        Assert.Equal(4, screen.Split("Line line").Length - 1);
+        Assert.EndsWith("Line line (2, 2) (3, 3)\n", screen);
+        Assert.Equal(3, screen.Split("Line line").Length - 1);
     }
 
     [Fact]
