@@ -29,8 +29,8 @@ public class LevelScript : MonoBehaviour {
     void FillList() {
 
         foreach (var item in levelList) {
-            GameObject prefab = Instantiate(ButtonPrefab, buttonPos);
-            LevelButtonInfo buttonInfo = prefab.GetComponent<LevelButtonInfo>();
+            GameObject button = Instantiate(ButtonPrefab, buttonPos);
+            LevelButtonInfo buttonInfo = button.GetComponent<LevelButtonInfo>();
             buttonInfo.levelText.text = item.levelText;
             // Level "1" only loses the lock image. Whether it can be clicked still comes from the
             // inspector's isIntractable.
@@ -75,9 +75,9 @@ public class LevelScript : MonoBehaviour {
     void SavedAll() {
         // Only buttons tagged LevelButton are saved. A level unlocked neither in the inspector nor
         // by a win writes 0.
-        GameObject[] levelButton = GameObject.FindGameObjectsWithTag("LevelButton");
+        GameObject[] levelButtons = GameObject.FindGameObjectsWithTag("LevelButton");
 
-        foreach (GameObject item in levelButton) {
+        foreach (GameObject item in levelButtons) {
             LevelButtonInfo info = item.GetComponent<LevelButtonInfo>();
             PlayerPrefs.SetInt("Level " + info.levelText.text, info.unlockecd);
         }
